@@ -57,7 +57,7 @@ public class Move_Magnet_Blocks : MonoBehaviour {
         if (p == null)
             return;
         previousPosition = transform.position;
-        if (p.mode == PlayerMove.PlayerMode.Magnet)
+        if (p.body == p.body02)
         {
             //If not selected
             if (!activeBlock)

@@ -32,6 +32,7 @@ public class PlayerMove_3DTest : MonoBehaviour {
 	// Called once per frame
 	void  Update ()
 	{
+		ProcessPlayerMotionCharacterController();
 		ProcessVisibleQuad();
 	}
 	
