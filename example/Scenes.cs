@@ -147,7 +147,9 @@ public static class Scenes
             {
                 GameObject piece = Make(parts[p] + "0" + k, new Vector3(0, 0.6f - p * 0.6f, 0), player.transform);
                 Quad("curve01", Vector3.zero, piece.transform, Mat(piece.name + "_curve"));
-                Quad("view", Vector3.zero, piece.transform, Mat(piece.name + "_view"), true).layer = 20;
+                GameObject view = Quad("view", Vector3.zero, piece.transform, Mat(piece.name + "_view"), true);
+                view.layer = 20;
+                view.GetComponent<BoxCollider>().size = Vector3.one;
                 typeof(PlayerMove).GetField(piece.name).SetValue(pm, piece);
             }
         // The pieces worn at the start are available.
