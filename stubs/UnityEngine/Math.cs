@@ -213,8 +213,7 @@ namespace UnityEngine
     /// <summary>Random numbers; a class with a constructor, as the scripts create one.</summary>
     public class Random
     {
-        static System.Random source = new System.Random();
-        public static void InitState(int seed) { source = new System.Random(seed); }
+        static readonly System.Random source = new System.Random();
         /// <summary>The top is excluded.</summary>
         public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
         public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
