@@ -126,7 +126,7 @@ public static class Scenes
         menu.gallery = Mats("gallery", 27);
         menu.unlockGallery = Mats("locked", 2);
         menu.script = Mats("script", 3);
-        menu.music = Mats("music", 5);
+        menu.music = Mats("music", 4);
         menu.musicClips = Clips("menu_music", 5, 30);
         // The menu track, playing from the start.
         track.clip = menu.musicClips[4];
@@ -189,6 +189,7 @@ public static class Scenes
         AudioSource source = music.AddComponent<AudioSource>();
         List<AudioClip> clips = Clips("level" + n + "_music", 4, 20);
         source.clip = clips[0];
+        source.loop = true;
         MonoBehaviour master = n switch
         {
             1 => music.AddComponent<Level01_Master_Music>(),
@@ -202,7 +203,16 @@ public static class Scenes
         OnTriggerChangeMusic change = Trigger<OnTriggerChangeMusic>("MusicTrigger", new Vector3(0, 1, 10), new Vector3(6, 4, 1));
         change.transform.parent = music.transform;
         change.onTriggerState = 1;
-        if (n == 2) Make("Ambience").AddComponent<Level02_Master>().otherSources.Add(source);
+        if (n == 2)
+        {
+            GameObject ambience = Make("Ambience");
+            AudioSource wind = ambience.AddComponent<AudioSource>();
+            wind.clip = Clip("ambience", 20);
+            wind.loop = true;
+            wind.volume = 0;
+            wind.Play();
+            ambience.AddComponent<Level02_Master>().otherSources.Add(wind);
+        }
 
         Trigger_Powerup powerup = Trigger<Trigger_Powerup>("Powerup", new Vector3(0, 1, 5), Vector3.one);
         powerup.p = pm;

@@ -394,6 +394,7 @@ public class Main_Menu : MonoBehaviour {
         else if (currentState == MenuState.PlayLevel1)
         {
             currentState = MenuState.Menu;
+            PlayerPrefs.SetInt("PlayAll", 0);
             PlayerPrefs.SetString("loading", "level_01");
             Application.LoadLevel("opening_cutscene");
         }

@@ -208,21 +208,19 @@ public class LevelTests : Game
     }
 
     [Fact]
-    public void Level2AmbienceSwellsFrom60To91SecondsThenStops()
+    public void Level2AmbienceSwellsFrom60To91SecondsThenStopsWhileTheMusicPlaysOn()
     {
-        AudioSource a = Obj().AddComponent<AudioSource>();
-        a.clip = Clip("wind", 500);
-        a.volume = 0.1f;
-        a.Play();
-        Obj().AddComponent<Level02_Master>().otherSources.Add(a);
-        Run(119, 0.5f);
-        Assert.Equal(0.1f, a.volume, 3);
+        Scene("level_02");
+        AudioSource a = GameObject.Find("Ambience").GetComponent<AudioSource>();
+        Run(118, 0.5f);
+        Assert.Equal(0, a.volume);
         Run(20, 0.5f);
-        Assert.InRange(a.volume, 0.28f, 0.32f);
+        Assert.InRange(a.volume, 0.18f, 0.22f);
         Assert.InRange(a.maxDistance, 514, 516);
         Run(50, 0.5f);
         Assert.Equal(0, a.volume);
         Assert.False(a.isPlaying);
+        Assert.True(GameObject.Find("MusicTrigger").transform.parent.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]

@@ -124,9 +124,11 @@ public class MenuTests : Game
     public void PlayLevel1AndPlayAllOpenWithTheCutsceneOfLevel1()
     {
         Scene("main_menu");
+        PlayerPrefs.SetInt("PlayAll", 1);
         Go(PlayLevel1);
         Assert.Equal("opening_cutscene", Application.loadedLevelName);
         Assert.Equal("level_01", PlayerPrefs.GetString("loading"));
+        Assert.Equal(0, PlayerPrefs.GetInt("PlayAll"));
         Scene("main_menu");
         Go(PlayAll);
         Assert.Equal("opening_cutscene", Application.loadedLevelName);
@@ -213,6 +215,9 @@ public class MenuTests : Game
         Assert.Equal("music1", Shown("Music"));
         Assert.Equal("menu_music1", source.clip.name);
         Assert.True(source.isPlaying);
+        Run(60);
+        Assert.Equal("music3", Shown("Music"));
+        Assert.Equal("menu_music3", source.clip.name);
         Go(Options);
         Assert.Equal("menu_music4", source.clip.name);
     }
