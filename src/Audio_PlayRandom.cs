@@ -19,7 +19,7 @@ public class Audio_PlayRandom : MonoBehaviour {
 	void Update () {
 	
 		
-		a.volume = PlayerPrefs.GetFloat("voiceVolume");
+		a.volume = PlayerPrefs.GetFloat("voiceVolume", 1);
 		// The silence timer runs only while nothing plays and, when tEnd is set, only before the
 		// level ends.
 		if(!a.isPlaying){

@@ -38,7 +38,7 @@ public class Level02_Master_Music : MonoBehaviour {
 				Destroy(a);
 				// After the fade, volume snaps to maxVolume times the saved setting, e.g. 1 × 0.5
 				// = 0.5.
-				a2.volume = maxVolume*PlayerPrefs.GetFloat("musicVolume");
+				a2.volume = maxVolume*PlayerPrefs.GetFloat("musicVolume", 1);
 				a=a2;
 				a2=null;
 				fadeAudio =false;
@@ -49,6 +49,8 @@ public class Level02_Master_Music : MonoBehaviour {
 			currentState = cs;
 			
 			fadeAudio =true;
+			if(a2 != null)
+				Destroy(a2);
 			a2 = a.gameObject.AddComponent<AudioSource>();
 	
 			// Only state 1 assigns a clip, taken from audioClips[1].

@@ -40,7 +40,7 @@ public class Level03_Master_Music : MonoBehaviour {
 			
 			if(a.volume<=0){
 				Destroy(a);
-				a2.volume = maxVolume*PlayerPrefs.GetFloat("musicVolume");
+				a2.volume = maxVolume*PlayerPrefs.GetFloat("musicVolume", 1);
 				a=a2;
 				a2=null;
 				fadeAudio =false;
@@ -65,6 +65,8 @@ public class Level03_Master_Music : MonoBehaviour {
 			currentState = cs;
 			
 			fadeAudio =true;
+			if(a2 != null)
+				Destroy(a2);
 			a2 = a.gameObject.AddComponent<AudioSource>();
 			if(currentState ==1)
 				a2.clip = audioClips[1];

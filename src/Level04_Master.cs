@@ -217,15 +217,22 @@ public class Level04_Master : MonoBehaviour
                     // stage05Speed grows by 0.01 per finished copy, so later copies reach the
                     // target sooner.
                     dE02_paper_duplicate.transform.position = Vector3.Lerp(drawingEnvironments02.transform.position, goToBehindCamera, totalTime * stage05Speed);
-                    // Lerping Euler angles component by component can swing the long way round
-                    // where angles wrap past 360.
-                    dE02_paper_duplicate.transform.localEulerAngles = Vector3.Lerp(dE02_paper_duplicate.transform.localEulerAngles, lookAtCameraEulerAngles, totalTime * 2f);
+                    dE02_paper_duplicate.transform.localRotation = Quaternion.Lerp(dE02_paper_duplicate.transform.localRotation, Quaternion.Euler(lookAtCameraEulerAngles), totalTime * 2f);
                     if (totalTime >= 1f)
                     {
                         dE02_paper_duplicate = null;
 
                         stage05Speed += 0.01f;
                     }
+                }
+
+                // A second copy still in flight when totalTime passes 0.5 again has had its second,
+                // so it is let go and a new one takes its place.
+                if (dE02_paper_duplicate2 != null && totalTime >= 0.5f && totalTime - Time.deltaTime < 0.5f)
+                {
+                    dE02_paper_duplicate2 = null;
+
+                    stage05Speed += 0.01f;
                 }
 
                 // The second copy is offset by half a second, so a new copy appears about every
@@ -245,7 +252,7 @@ public class Level04_Master : MonoBehaviour
                 else if(dE02_paper_duplicate2 != null && totalTime < 0.5f)
                 {
                     dE02_paper_duplicate2.transform.position = Vector3.Lerp(drawingEnvironments02.transform.position, goToBehindCamera, (totalTime + 0.5f) * stage05Speed);
-                    dE02_paper_duplicate2.transform.localEulerAngles = Vector3.Lerp(dE02_paper_duplicate2.transform.localEulerAngles, lookAtCameraEulerAngles, (totalTime + 0.5f) * 2f);
+                    dE02_paper_duplicate2.transform.localRotation = Quaternion.Lerp(dE02_paper_duplicate2.transform.localRotation, Quaternion.Euler(lookAtCameraEulerAngles), (totalTime + 0.5f) * 2f);
                     if (dE02_paper_duplicate2.transform.position == goToBehindCamera)
                     {
                         dE02_paper_duplicate2 = null;
@@ -256,7 +263,7 @@ public class Level04_Master : MonoBehaviour
                 else if (dE02_paper_duplicate2 != null && totalTime > 0.5f)
                 {
                     dE02_paper_duplicate2.transform.position = Vector3.Lerp(drawingEnvironments02.transform.position, goToBehindCamera, (totalTime - 0.5f) * stage05Speed);
-                    dE02_paper_duplicate2.transform.localEulerAngles = Vector3.Lerp(dE02_paper_duplicate2.transform.localEulerAngles, lookAtCameraEulerAngles, (totalTime - 0.5f) * 2f);
+                    dE02_paper_duplicate2.transform.localRotation = Quaternion.Lerp(dE02_paper_duplicate2.transform.localRotation, Quaternion.Euler(lookAtCameraEulerAngles), (totalTime - 0.5f) * 2f);
                     if (dE02_paper_duplicate2.transform.position == goToBehindCamera)
                     {
                         dE02_paper_duplicate2 = null;
@@ -280,8 +287,8 @@ public class Level04_Master : MonoBehaviour
             // Each frame closes a fixed fraction of the remaining gap, so the camera eases in and
             // never quite arrives within the 5 seconds.
             Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, endLevelCamera.transform.position, Time.deltaTime * 0.3f);
-            Camera.main.transform.localEulerAngles = Vector3.Lerp(Camera.main.transform.localEulerAngles,
-                endLevelCamera.transform.localEulerAngles, Time.deltaTime * 1f);
+            Camera.main.transform.localRotation = Quaternion.Lerp(Camera.main.transform.localRotation,
+                endLevelCamera.transform.localRotation, Time.deltaTime * 1f);
             if(totalTime > 5f)
             {
                 // Progress only ever rises; a stored save above 4 is kept.
@@ -312,7 +319,7 @@ public class Level04_Master : MonoBehaviour
                     nxtLevel = "loading_screen";
                     if (Application.loadedLevelName == "level_01")
                     {
-                        PlayerPrefs.SetString("loading", "level_01");
+                        PlayerPrefs.SetString("loading", "level_02");
                     }
                     else if (Application.loadedLevelName == "level_01")
                     {

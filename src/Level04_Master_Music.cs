@@ -37,7 +37,7 @@ public class Level04_Master_Music : MonoBehaviour {
 			
 			if(a.volume<=0){
 				Destroy(a);
-				a2.volume = maxVolume*PlayerPrefs.GetFloat("musicVolume");
+				a2.volume = maxVolume*PlayerPrefs.GetFloat("musicVolume", 1);
 				a=a2;
 				a2=null;
 				fadeAudio =false;
@@ -59,6 +59,8 @@ public class Level04_Master_Music : MonoBehaviour {
 			currentState = cs;
 			
 			fadeAudio =true;
+			if(a2 != null)
+				Destroy(a2);
 			a2 = a.gameObject.AddComponent<AudioSource>();
 			a2.volume=0;
 			a2.loop = true;

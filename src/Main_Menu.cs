@@ -324,9 +324,12 @@ public class Main_Menu : MonoBehaviour {
             MusicObject.SetActive(true);
             galleryTimer += Time.deltaTime;
             // Index 4 is the value set when leaving this screen, so on entering it is turned back
-            // to the first track.
+            // to the first track and its page.
             if (musicIndex == 4)
+            {
                 musicIndex = 0;
+                MusicObject.GetComponent<Renderer>().sharedMaterial = music[musicIndex];
+            }
             if ((Input.GetAxis("Horizontal") > 0 || Input.GetAxis("Vertical") < 0) && galleryTimer > 0.25f)
             {
                 galleryTimer = 0;
@@ -415,9 +418,9 @@ public class Main_Menu : MonoBehaviour {
                 currentState = MenuState.Level2;
             }
         }
-        else if (currentState == MenuState.PlayLevel3 && demo == false)
+        else if (currentState == MenuState.PlayLevel3)
         {
-            if (PlayerPrefs.GetInt("save") >= 2)
+            if (PlayerPrefs.GetInt("save") >= 2 && demo == false)
             {
                 currentState = MenuState.Menu;
                 PlayerPrefs.SetInt("PlayAll", 0);
@@ -429,9 +432,9 @@ public class Main_Menu : MonoBehaviour {
                 currentState = MenuState.Level3;
             }
         }
-        else if (currentState == MenuState.PlayLevel4 && demo == false)
+        else if (currentState == MenuState.PlayLevel4)
         {
-            if (PlayerPrefs.GetInt("save") >= 3)
+            if (PlayerPrefs.GetInt("save") >= 3 && demo == false)
             {
                 currentState = MenuState.Menu;
                 PlayerPrefs.SetInt("PlayAll", 0);
@@ -443,9 +446,9 @@ public class Main_Menu : MonoBehaviour {
                 currentState = MenuState.Level4;
             }
         }
-        else if (currentState == MenuState.PlayLevel5 && demo == false)
+        else if (currentState == MenuState.PlayLevel5)
         {
-            if (PlayerPrefs.GetInt("save") >= 4)
+            if (PlayerPrefs.GetInt("save") >= 4 && demo == false)
             {
                 currentState = MenuState.Menu;
                 PlayerPrefs.SetInt("PlayAll", 0);
@@ -462,6 +465,11 @@ public class Main_Menu : MonoBehaviour {
             PlayerPrefs.SetInt("PlayAll", 1);
             PlayerPrefs.SetString("loading", "level_01");
             Application.LoadLevel("opening_cutscene");
+        }
+        else if (currentState == MenuState.PlayAll)
+        {
+            // The demo has no play-all; it goes back to the menu.
+            currentState = MenuState.Menu;
         }
         else if (currentState == MenuState.Quit)
         {

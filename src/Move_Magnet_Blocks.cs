@@ -219,7 +219,7 @@ public class Move_Magnet_Blocks : MonoBehaviour {
             if (moveInput.z == 0)
                 additionalRotation += moveInput.x / Mathf.Abs(moveInput.x) * 90;
             else
-                additionalRotation += Mathf.Atan(moveInput.x / moveInput.z) * 360 / 8;
+                additionalRotation += Mathf.Atan(moveInput.x / moveInput.z) * Mathf.Rad2Deg;
             //Apply Additional world
             Vector3 rot2 = transform.eulerAngles;
             worldRotation = Quaternion.Euler(rot2.x, transform.eulerAngles.y + additionalRotation, transform.eulerAngles.z);

@@ -1004,9 +1004,9 @@ public class PlayerMove : MonoBehaviour
             }
             else
             {
-                // Atan gives radians, and these are multiplied by 45. For example, x = 1 and z = 1
-                // gives atan(1) ≈ 0.785, which adds about 35.3 degrees.
-                directionAddAngle += (Mathf.Atan(moveInput.x / moveInput.z)) * 45;
+                // Atan gives radians, turned into degrees. For example, x = 1 and z = 1 gives
+                // atan(1) ≈ 0.785, which adds 45 degrees.
+                directionAddAngle += (Mathf.Atan(moveInput.x / moveInput.z)) * Mathf.Rad2Deg;
             }
 
             targetRotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y + directionAddAngle, transform.eulerAngles.z);

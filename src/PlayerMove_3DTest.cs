@@ -156,7 +156,7 @@ public class PlayerMove_3DTest : MonoBehaviour {
 			if (moveInput.z == 0)
 				ang += moveInput.x / Mathf.Abs(moveInput.x) * 90;
 			else
-				ang += Mathf.Atan(moveInput.x/moveInput.z) * 45;
+				ang += Mathf.Atan(moveInput.x/moveInput.z) * Mathf.Rad2Deg;
 			
 			transform.rotation = Quaternion.Euler (
 				transform.eulerAngles.x,

@@ -14,9 +14,9 @@ public class Trigger_Audio : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Volume is re-read every frame. A missing "voiceVolume" key reads as 0, which mutes the
-		// source.
-		audio.volume = PlayerPrefs.GetFloat("voiceVolume");
+		// Volume is re-read every frame. A missing "voiceVolume" key reads as full volume, the pause
+		// menu's default.
+		audio.volume = PlayerPrefs.GetFloat("voiceVolume", 1);
 		if(onTrigger && !audio.isPlaying)
 		{
 			audio.clip = audio1;

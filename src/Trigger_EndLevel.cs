@@ -49,7 +49,7 @@ public class Trigger_EndLevel : MonoBehaviour {
 				else if(loadLevel == "main_menu" && PlayerPrefs.GetInt("PlayAll") == 1)
 				{
 					// In play-all mode the next level name goes into "loading" for the loading
-					// screen to read.
+					// screen to read; the last level goes to its menu instead.
 					loadLevel = "loading_screen";
 					if(Application.loadedLevelName == "level_01")
 					{
@@ -69,7 +69,8 @@ public class Trigger_EndLevel : MonoBehaviour {
 					}
 					else if(Application.loadedLevelName == "level_05")
 					{
-						PlayerPrefs.SetString("loading","level_05");
+						// The last level ends the playthrough in the menu for it.
+						loadLevel = "main_menu5";
 					}
 				}
 					
@@ -81,7 +82,7 @@ public class Trigger_EndLevel : MonoBehaviour {
 				// The lerp factor is applied per frame, so the main camera eases toward
 				// endLevelCamera rather than snapping to it.
 				Camera.main.transform.position = Vector3.Lerp (Camera.main.transform.position, endLevelCamera.transform.position, Time.deltaTime * 0.3F);
-				Camera.main.transform.localEulerAngles = Vector3.Lerp (Camera.main.transform.localEulerAngles, endLevelCamera.transform.localEulerAngles, Time.deltaTime * 1);
+				Camera.main.transform.localRotation = Quaternion.Lerp (Camera.main.transform.localRotation, endLevelCamera.transform.localRotation, Time.deltaTime * 1);
 			}
 		}	
 	}

@@ -95,7 +95,17 @@ public class LevelTests : Game
         Player.transform.position = Pos("Level04");
         Run(61);
         Assert.InRange(pencil.position.z, 205, 215);
-        for (int i = 0; i < 4000 && Application.loadedLevelName == "level_04"; i++) Run(1);
+        // A paper copy that has flown off is never pulled back to the paper scene.
+        Transform paper = GameObject.Find("Drawing02").transform;
+        var flown = new HashSet<Transform>();
+        for (int i = 0; i < 4000 && Application.loadedLevelName == "level_04"; i++)
+        {
+            Run(1);
+            foreach (Transform copy in paper)
+                if (Vector3.Distance(copy.position, paper.position) > 50) flown.Add(copy);
+                else Assert.DoesNotContain(copy, flown);
+        }
+        Assert.NotEmpty(flown);
         Assert.Equal("main_menu4", Application.loadedLevelName);
         Assert.Equal(4, PlayerPrefs.GetInt("save"));
         Assert.True(pencil.position.y > 250);
@@ -154,6 +164,17 @@ public class LevelTests : Game
     }
 
     [Fact]
+    public void WithNoSavedMusicVolumeLevels1And2FadeToTheLevelTheyStartAt()
+    {
+        var (m1, _, t, _) = Music<Level01_Master_Music>(1);
+        var (m2, _, _, _) = Music<Level02_Master_Music>(1);
+        Enter(Body(), t[0]);
+        Run(90);
+        Assert.Equal(0.7f, m1.a.volume, 3);
+        Assert.Equal(1f, m2.a.volume, 3);
+    }
+
+    [Fact]
     public void Level3MusicSlowsTheFirstClipStepsToClip2AndPlaysClip3Once()
     {
         var (m, first, t, clips) = Music<Level03_Master_Music>(1, 3);
@@ -171,6 +192,7 @@ public class LevelTests : Game
         Run(120);
         Assert.Same(clips[3], m.a.clip);
         Assert.False(m.a.loop);
+        Assert.Equal(0.3f, m.a.volume, 3);
     }
 
     [Fact]
@@ -182,6 +204,7 @@ public class LevelTests : Game
         Assert.Same(first, m.a);
         Run(70, 0.1f);
         Assert.Same(clips[1], m.a.clip);
+        Assert.Equal(0.5f, m.a.volume, 3);
         Run(200, 0.1f);
         Assert.Same(clips[2], m.a.clip);
         Assert.Equal(1.05f, m.a.pitch, 3);
@@ -200,6 +223,7 @@ public class LevelTests : Game
         Run(60);
         Assert.Same(clips[2], m.a.clip);
         Assert.Equal(0.8f, m.a.pitch, 3);
+        Assert.Equal(0.6f, m.a.volume, 3);
         AudioSource now = m.a;
         Enter(body, t[0]);
         Run(60);
@@ -254,6 +278,7 @@ public class LevelTests : Game
         voice.tEnd = Obj().AddComponent<Trigger_EndLevel>();
         Run(70);
         Assert.True(s.isPlaying);
+        Assert.Equal(1, s.volume);
         Run(130);
         Assert.True(s.isPlaying);
         Assert.Single(voice.listOfAudio);
@@ -279,6 +304,7 @@ public class LevelTests : Game
         Run(60);
         Assert.Equal("line", s.clip.name);
         Assert.True(s.isPlaying);
+        Assert.Equal(1, s.volume);
         Leave(body);
         Run(60);
         Enter(body, t);

@@ -159,8 +159,11 @@ public class MenuTests : Game
         PlayerPrefs.SetInt("save", 5);
         Go(PlayLevel2);
         Assert.Equal(Level2, Main_Menu.currentState);
+        Go(PlayLevel4);
+        Assert.Equal(Level4, Main_Menu.currentState);
         Go(PlayAll);
         Assert.Equal("main_menu", Application.loadedLevelName);
+        Assert.Equal(Menu, Main_Menu.currentState);
         Go(Quit);
         Assert.True(Host.quit);
     }

@@ -22,6 +22,9 @@ public class PlayerTests : Game
         Player.legs = Player.legs03;
         Run(60);
         Assert.InRange(At.x, 15.8f, 16.2f);
+        Hold("Vertical=1", "Horizontal=1");
+        Run(1);
+        Assert.Equal(135, Player.transform.eulerAngles.y, 2);
     }
 
     [Fact]
@@ -155,6 +158,9 @@ public class PlayerTests : Game
         Assert.InRange(near.transform.position.z, 10.5f, 11.5f);
         Assert.Equal(0.5f, far.transform.position.y, 2);
         Assert.Equal(3, far.transform.position.z, 3);
+        Hold("Vertical=1", "Horizontal=1");
+        Run(1);
+        Assert.Equal((Camera.main.transform.eulerAngles.y + 45) % 360, near.transform.eulerAngles.y, 2);
     }
 
     [Fact]
@@ -265,6 +271,13 @@ public class PlayerTests : Game
         Run(250);
         Assert.Equal("loading_screen", Application.loadedLevelName);
         Assert.Equal("level_04", PlayerPrefs.GetString("loading"));
+
+        Host.Load("level_05");
+        end = Trigger<Trigger_EndLevel>();
+        end.level = 5;
+        Enter(Body(), end);
+        Run(310);
+        Assert.Equal("main_menu5", Application.loadedLevelName);
     }
 
     [Fact]
